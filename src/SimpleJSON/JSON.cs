@@ -1,0 +1,14 @@
+using UnityEngine;
+namespace SimpleJSON
+{
+    /// <summary>
+    /// Static entry point forwarding to JSONNode.Parse.
+    /// </summary>
+    public static class JSON
+    {
+        public static JSONNode Parse(string aJSON)
+        {
+            return JSONNode.Parse(aJSON);
+        }
+    }
+} // SimpleJSON
