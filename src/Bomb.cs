@@ -17,7 +17,16 @@ public class Bomb : MonoBehaviour
         Blow();
     }
 
+    /// <summary>
+    /// Pushes every body within the radius away from the bomb, which is then gone.
+    /// </summary>
     public void Blow()
     {
+        _pos = transform.position;
+        foreach (Rigidbody body in FindObjectsOfType<Rigidbody>())
+        {
+            body.AddExplosionForce(_blowForce, _pos, _blowRadius);
+        }
+        Destroy(gameObject);
     }
 }

@@ -386,7 +386,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     public int Language {
         get {
-            return 0;
+            return PlayerPrefs.GetInt ("Language", -1);
         }
         set {
             PlayerPrefs.SetInt ("Language", value);

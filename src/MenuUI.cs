@@ -199,8 +199,8 @@ public class MenuUI : MonoBehaviour {
   // daily bonus
   public void CollectPrizeX2() {
 
-    // Coins are ten times the prize here; CollectPrize gives the plain amount.
-    GameData.instance.Coin += prize * 10;
+    // Coins are twice the prize here; CollectPrize gives the plain amount.
+    GameData.instance.Coin += prize * 2;
     collectButton.SetActive(false);
     listDailyItem[today].showCollect();
     Invoke("HideDailyPanel", 1.0f);

@@ -55,13 +55,13 @@ public class ShopBoosterUI : MonoBehaviour
 	}
 	public void ShowShop(float pricediscount)
 	{
+		this.pricediscount=pricediscount;
 		shopBooster.SetActive(true);
 		ShowBoostersAmount();
 		lbDesc.text=string.Empty;
 		// The heal booster is always selected first when the shop opens, replacing the cleared
 		// description.
 		SelectBooster(healItem.boosterDesc,healItem.selector,healItem);
-		this.pricediscount=pricediscount;
 
 		// Stops the in-game time counter while the shop is open; outside gameplay there is no
 		// controller and this is skipped.

@@ -78,11 +78,11 @@ public class ShopCoinItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies config values from ShopCoinUI; the coin argument is not stored, so amount keeps its
-	/// inspector value.
+	/// Applies config values from ShopCoinUI, the pack's amount included.
 	/// </summary>
 	public void RebindData(int coin,float price,int addAmount)
 	{
+		this.amount=coin;
 		this.price=price;
 		this.addAmount=addAmount;
 		SetItem();
