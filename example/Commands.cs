@@ -67,7 +67,7 @@ public static class Commands
         return true;
     }
 
-    static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         string[] parts = name.Split('#');
         int index = parts.Length > 1 ? int.Parse(parts[1]) : 0;

@@ -268,10 +268,10 @@ public static class Scenes
         gameplay.ingameUI = Obj("IngameUI", root).AddComponent<IngameUIController>();
         Fill(gameplay.ingameUI);
         PanelContinueEndless panel = Obj("ContinuePanel", root).AddComponent<PanelContinueEndless>();
-        panel.panel = Hidden("panel", panel.gameObject);
-        panel.lbTime = Label(panel.panel, "lbTime");
+        panel.panel = Hidden("ContinueDialog", panel.gameObject);
+        panel.lbTime = Label(panel.panel, "lbTimeLeft");
         HeroHelpUI help = Obj("HeroHelp", root).AddComponent<HeroHelpUI>();
-        Fill(help);
+        help.panel = Obj("HelpPanel", help.gameObject);
 
         // The shake moves the rig and the camera inside it follows the players.
         GameObject rig = Obj("CameraRig", root);

@@ -1,0 +1,292 @@
+using System.Reflection;
+using UnityEngine;
+
+public class GameplayTests
+{
+    static Stickman Player => Play.Find("Player").GetComponent<Stickman>();
+
+    static Stickman Bot => Play.Find("Bot").GetComponent<Stickman>();
+
+    static bool Running(string stickman) => (bool)typeof(PartAnimationController)
+        .GetField("running", BindingFlags.NonPublic | BindingFlags.Instance)
+        .GetValue(Play.Find(stickman).GetComponent<PartAnimationController>());
+
+    /// <summary>
+    /// The gameplay scene after the map has slid in and the countdown has ended.
+    /// </summary>
+    static void Fight()
+    {
+        Play.Start("gameplay");
+        Play.Do("wait 4");
+    }
+
+    [Fact]
+    public void MatchSlidesTheMapInCountsDownAndKeepsTheClock()
+    {
+        Play.Start("gameplay");
+        Assert.Equal("x1", Play.Text("lbHeal"));
+        Assert.True(Play.Find("tweener").transform.localPosition.x < -100);
+        Play.Do("wait 0.6");
+        Assert.Equal(Vector3.zero, Play.Find("tweener").transform.localPosition);
+        Assert.Equal("3", Play.Text("lbCount"));
+        Play.Do("pointer Joystick down -250 -200", "wait 0.1");
+        Assert.False(Running("Player"));
+        Play.Do("pointer Joystick up -300 -200", "wait 1");
+        Assert.Equal("2", Play.Text("lbCount"));
+        Play.Do("wait 2");
+        Assert.Equal(string.Empty, Play.Text("lbCount"));
+        Assert.Equal("00:03", Play.Text("lbTime"));
+    }
+
+    [Fact]
+    public void CameraFramesBothStickmenAndKeepsItsSmallestSize()
+    {
+        Fight();
+        Camera cam = Play.Find("MainCamera").GetComponent<Camera>();
+        Assert.Equal(15, cam.orthographicSize, 1);
+        Assert.Equal(0, cam.transform.position.x, 1);
+        Play.Find("BotHip").transform.position = new Vector3(70, 0, 0);
+        Play.Do("wait 2");
+        Assert.Equal(30, cam.transform.position.x, 1);
+        Assert.Equal(0.42f * 92 * 0.85f, cam.orthographicSize, 1);
+        Assert.Equal(-10, cam.transform.position.z, 1);
+    }
+
+    [Fact]
+    public void JoystickMakesThePlayerRunToItsSideAndStand()
+    {
+        Fight();
+        Play.Do("pointer Joystick down -350 -200");
+        Assert.True(Running("Player"));
+        Assert.Equal(-1, Play.Find("Player").GetComponent<StickmanMovement>().lookSide);
+        Play.Do("pointer Joystick drag 0 -200");
+        Assert.Equal(1, Play.Find("Joystick").GetComponent<Canvas2DirectionJoystick>().Value);
+        Assert.Equal(1, Play.Find("Player").GetComponent<StickmanMovement>().lookSide);
+        Play.Do("pointer Joystick up 0 -200");
+        Assert.False(Running("Player"));
+        Assert.False(Running("Bot"));
+    }
+
+    [Fact]
+    public void BulletHitsTheOtherSideOnce()
+    {
+        Fight();
+        Play.Do("collide Rocket PlayerNeck");
+        Assert.Equal(100, Player.health);
+        GameObject bullet = Play.Find("Bullet");
+        Host.Collide(bullet, Play.Find("BotNeck"), 50);
+        Host.Collide(bullet, Play.Find("BotHip"), 50);
+        Play.Do("wait 0.1");
+        Assert.Equal(70, Bot.health);
+        Assert.True(bullet == null);
+    }
+
+    [Fact]
+    public void FreezingBulletStunsAndPinsThePart()
+    {
+        Fight();
+        Play.Do("collide FreezeBullet BotHip");
+        Assert.Equal(100, Bot.health);
+        Assert.NotNull(Play.Find("BotHip").GetComponent<FixedJoint>());
+        Assert.NotNull(Play.Find("Ice(Clone)"));
+        Play.Do("wait 3.1");
+        Assert.Null(Play.Find("BotHip").GetComponent<FixedJoint>());
+        Assert.Null(Host.FindAny("Ice(Clone)"));
+    }
+
+    [Fact]
+    public void RocketExplodesIntoATriggerThatHitsEarlyOnly()
+    {
+        Fight();
+        Play.Do("collide Rocket BotNeck", "trigger Explosion(Clone) BotHip");
+        Assert.Equal(40, Bot.health);
+        Play.Do("trigger Explosion(Clone) PlayerHip");
+        Assert.Equal(100, Player.health);
+        Play.Do("wait 0.5", "trigger Explosion(Clone) BotLeftLeg");
+        Assert.Equal(40, Bot.health);
+        Play.Do("wait 0.5");
+        Assert.Null(Host.FindAny("Explosion(Clone)"));
+    }
+
+    [Fact]
+    public void FireBulletStopsWhereItBurns()
+    {
+        Fight();
+        Play.Do("trigger FireBullet BotLeftLeg");
+        Assert.Equal(70, Bot.health);
+        Assert.Equal(Vector3.zero, Play.Find("FireBullet").GetComponent<Rigidbody>().velocity);
+        Play.Do("trigger FireBullet BotHip");
+        Assert.Equal(70, Bot.health);
+        Play.Do("wait 2");
+        Assert.Null(Host.FindAny("FireBullet"));
+    }
+
+    [Fact]
+    public void BulletOnTheGroundLeavesAnEffect()
+    {
+        Fight();
+        Play.Do("collide Bullet ground");
+        Assert.Null(Host.FindAny("Bullet"));
+        Assert.NotNull(Host.FindAny("HitEffect(Clone)"));
+        Assert.Equal("Ground", Play.Find("ground").tag);
+    }
+
+    [Fact]
+    public void BombBlowsOnlyOnAHardHit()
+    {
+        Fight();
+        Play.Do("collide Bomb PlayerHip 10");
+        Assert.NotNull(Play.Find("Bomb"));
+        Play.Do("collide Bomb PlayerHip 25");
+        Assert.Null(Host.FindAny("Bomb"));
+        Assert.True(Play.Find("SupplyBox").GetComponent<Rigidbody>().velocity.magnitude > 0);
+        Assert.True(Play.Find("BotHip").GetComponent<Rigidbody>().velocity.x > 0);
+        Assert.Equal(Vector3.zero, Play.Find("PlayerHip").GetComponent<Rigidbody>().velocity);
+    }
+
+    [Fact]
+    public void SupplyBoxBreaksAfterItsHitsAndDropsItsContent()
+    {
+        Fight();
+        Play.Do("collide Bullet SupplyBox", "collide Rocket SupplyBox");
+        Assert.NotNull(Play.Find("SupplyBox"));
+        Play.Do("collide FreezeBullet SupplyBox");
+        Assert.Null(Host.FindAny("SupplyBox"));
+        Assert.NotNull(Play.Find("WeaponDrop(Clone)"));
+    }
+
+    [Fact]
+    public void ContinuePanelRespawnsForCoinsOrAVideo()
+    {
+        Play.Start("gameplay", () => PlayerPrefs.SetInt("Coin", 700));
+        Play.Do("wait 4", "click ContinuePanel ShowPanel Player", "wait 3.5");
+        Assert.Equal("00:06", Play.Text("lbTimeLeft"));
+        Player.TakeDamage(Bot, 100, Player.listStickmanPart[0]);
+        Play.Do("click ContinuePanel RespawnWithCoin");
+        Assert.Equal(200, Play.Coin);
+        Assert.True(Player.isAlive);
+        Assert.False(Play.Shown("ContinueDialog"));
+        Assert.Equal("3", Play.Text("lbCount"));
+        Play.Do("click ContinuePanel ShowPanel Player", "click ContinuePanel RespawnWithCoin");
+        Assert.Equal(200, Play.Coin);
+        Assert.True(Play.Shown("ContinueDialog"));
+        Play.Do("click ContinuePanel RespawnWithVideo");
+        Assert.False(Play.Shown("ContinueDialog"));
+        Assert.Equal(100, Player.health);
+    }
+
+    [Fact]
+    public void ContinuePanelTimesOutOnThePlayer()
+    {
+        Fight();
+        Play.Do("click ContinuePanel ShowPanel Player", "wait 10.1");
+        Assert.False(Player.isAlive);
+        Assert.False(Play.Shown("ContinueDialog"));
+        Assert.Equal("00:00", Host.FindAny("lbTimeLeft").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void BoosterBoughtInPlayShowsOnTheHud()
+    {
+        Play.Start("gameplay", () => PlayerPrefs.SetInt("Coin", 500));
+        Play.Do("wait 4", "click ShopAll ShowShopAll", "click HealItem Buy", "wait 2");
+        Assert.Equal("x2", Play.Text("lbHeal"));
+        Assert.Equal("00:03", Play.Text("lbTime"));
+    }
+
+    [Fact]
+    public void InGameVideoKeepsTheTriedHeroAndHelpLendsOne()
+    {
+        Play.Start("gameplay");
+        Play.Do("click ButtonAD OnClick 6");
+        int lent = GameConfig.instance.TryFreeHero;
+        Assert.InRange(lent, 0, 7);
+        Assert.False(Play.Shown("HelpPanel"));
+        Play.Do("click ButtonAD OnClick 5");
+        Assert.True(GameData.instance.HasHero(lent));
+        Assert.Equal(lent, GameConfig.instance.UsingHero);
+    }
+
+    [Fact]
+    public void CameraShakesComeBack()
+    {
+        Fight();
+        Transform rig = Play.Find("CameraRig").transform;
+        CameraShake.shakeDuration = 0.3f;
+        CameraShake.shakeAmount = 0.5f;
+        Play.Do("wait 0.1");
+        Assert.NotEqual(Vector3.zero, rig.localPosition);
+        Play.Do("wait 0.5");
+        Assert.Equal(Vector3.zero, rig.localPosition);
+
+        mycamshake.CameraShake shake = mycamshake.CameraShake.instance;
+        shake.AddShake(Vector3.right, 2);
+        shake.AddShake(Vector3.up, 2);
+        Play.Do("wait 0.1");
+        Assert.True(shake.transform.position.x > 0);
+        Assert.Equal(0, shake.transform.position.y);
+        Play.Do("wait 1");
+        Assert.Equal(0, shake.transform.position.x, 2);
+    }
+
+    [Fact]
+    public void EffectLightFadesAndTurns()
+    {
+        Play.Start("gameplay");
+        GameObject effect = Play.Find("Effect");
+        Play.Do("wait 0.1");
+        Assert.InRange(effect.GetComponent<Light>().intensity, 0.5f, 1.5f);
+        Assert.InRange(effect.transform.eulerAngles.z, 5, 20);
+        Play.Do("wait 0.2");
+        Assert.True(effect == null);
+    }
+
+    [Fact]
+    public void TutorialHintMovesTheJoystickAround()
+    {
+        Play.Start("tutorial");
+        Transform hint = Play.Find("JoystickHint").transform;
+        Play.Do("wait 2.3");
+        Assert.Equal(50, hint.localPosition.magnitude, 1);
+    }
+
+    [Fact]
+    public void MapSlidesOutAndSortsItsSpawnPoints()
+    {
+        Fight();
+        MapPrefab map = Play.Find("Map").GetComponent<MapPrefab>();
+        map.GetSpawnPositions();
+        Assert.Equal("player spawn", map.playerSpawnPosition[0].name);
+        Assert.Equal("weapon spawn", map.weaponsSpawnPosition[0].name);
+        Play.Do("click Map TweenHide");
+        Assert.Equal(150, Play.Find("tweener").transform.localPosition.x);
+        Play.Do("wait 0.2");
+        Assert.True(map == null);
+    }
+
+    [Fact]
+    public void AimTurnsTheHandAndFlipsTheGunPointingLeft()
+    {
+        Fight();
+        AimTarget aim = Play.Find("PlayerHand").GetComponent<AimTarget>();
+        aim.setTarget(new Vector3(-1, 0.5f, 0));
+        Play.Do("wait 1");
+        Assert.True(Play.Find("PlayerGun").transform.localScale.y < 0);
+        aim.reset();
+        Play.Do("wait 1");
+        Assert.Equal(0, aim.rigidbody.angularVelocity.magnitude, 1);
+    }
+
+    [Fact]
+    public void GlyphKerningAndTrim()
+    {
+        BMGlyph glyph = new BMGlyph { x = 2, y = 0, width = 10, height = 10 };
+        glyph.SetKerning(65, 3);
+        glyph.SetKerning(65, -2);
+        Assert.Equal(-2, glyph.GetKerning(65));
+        Assert.Equal(0, glyph.GetKerning(0));
+        Assert.Equal(2, glyph.kerning.Count);
+        glyph.Trim(5, 0, 10, 8);
+        Assert.Equal(new[] { 5, 5, 3, 8 }, new[] { glyph.x, glyph.width, glyph.offsetX, glyph.height });
+    }
+}
