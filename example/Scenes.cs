@@ -308,7 +308,7 @@ public static class Scenes
         effect.AddComponent<Light>().intensity = 2;
         effect.AddComponent<PixelArsenal.PixelArsenalLightFade>();
         effect.AddComponent<PixelArsenal.PixelArsenalRotation>().rotateVector = new Vector3(0, 0, 90);
-        Instantiate(effect, root).name = "Effect";
+        Object.Instantiate(effect, root.transform).name = "Effect";
 
         Transform target = bot.hip;
         Bullet plain = Shot(root, "Bullet", BULLET_TYPE.NORMAL, player, target, effect);
@@ -333,11 +333,6 @@ public static class Scenes
             hint.AddComponent<TweenPosition>().enabled = false;
             hint.AddComponent<MoveRepeat>().side = 1;
         }
-    }
-
-    static GameObject Instantiate(GameObject original, GameObject parent)
-    {
-        return Object.Instantiate(original, parent.transform);
     }
 
     static GameObject Body(GameObject go)

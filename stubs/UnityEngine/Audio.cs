@@ -11,38 +11,18 @@ namespace UnityEngine
         {
             this.name = name;
         }
-
-        public static AudioClip Create(string name)
-        {
-            return new AudioClip(name);
-        }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
 
-        // A looping source is reported as music.
         public void Play()
         {
             if (clip == null)
                 return;
-            isPlaying = true;
-            Write(loop ? "play music " : "play ", clip, volume);
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
-
-        public void Pause()
-        {
-            isPlaying = false;
+            Write("play ", clip, volume);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
@@ -57,7 +37,7 @@ namespace UnityEngine
 
         void Write(string what, AudioClip played, float v)
         {
-            Host.Out.WriteLine(what + played.name + " volume " + v.ToString("0.##", CultureInfo.InvariantCulture) + (mute ? " (muted)" : ""));
+            Host.Out.WriteLine(what + played.name + " volume " + v.ToString("0.##", CultureInfo.InvariantCulture));
         }
     }
 }

@@ -19,20 +19,9 @@ namespace UnityEngine
             set { gameObjectField.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObjectField.tag; }
-            set { gameObjectField.tag = value; }
-        }
-
-        public bool CompareTag(string tag) => gameObjectField.CompareTag(tag);
         public T GetComponent<T>() => gameObjectField.GetComponent<T>();
         public Component GetComponent(System.Type type) => gameObjectField.GetComponent(type);
-        public T[] GetComponents<T>() => gameObjectField.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentInChildren<T>(includeInactive);
-        public void SendMessage(string methodName) => gameObjectField.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObjectField.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -65,9 +54,7 @@ namespace UnityEngine
         // Scaled time; invokes wait while the object is inactive.
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Host.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
-        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 
         // Runs at once up to the first yield.
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
@@ -108,13 +95,9 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Wait { NextFrame, Seconds, FixedUpdate, EndOfFrame, Other }
+        internal enum Wait { NextFrame, Seconds, FixedUpdate, Other }
 
         internal readonly MonoBehaviour owner;
         // Nested IEnumerators run on top of the one that yielded them.

@@ -13,10 +13,6 @@ namespace UnityEngine
         internal bool activeSelfField = true;
         internal bool dontDestroyOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -91,12 +87,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         static void Collect<T>(GameObject go, bool includeInactive, bool selfOnly, List<T> found)
         {
             if (!includeInactive && !selfOnly && !go.activeInHierarchy)
@@ -114,8 +104,5 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => Host.SendMessage(this, methodName, null, false);
         public void SendMessage(string methodName, object value) => Host.SendMessage(this, methodName, value, true);
-
-        // An active object with that name.
-        public static GameObject Find(string name) => Host.ActiveObjects().Find(go => go.name == name);
     }
 }

@@ -44,8 +44,8 @@ namespace UnityEngine
                 Frame();
         }
 
-        // One frame: Starts, fixed steps, Update, Invokes, coroutines, LateUpdate, end of frame,
-        // destroys, then a scene load asked for during the frame.
+        // One frame: Starts, fixed steps, Update, Invokes, coroutines, LateUpdate, destroys, then a
+        // scene load asked for during the frame.
         public static void Frame()
         {
             // Destroys asked for between frames are done before the frame starts.
@@ -65,15 +65,11 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameLength;
             Time.frameDelta = FrameLength * Time.timeScale;
             Time.timeValue += Time.frameDelta;
-            Time.unscaledTimeValue += FrameLength;
 
             Broadcast(set => set.Update);
             RunInvokes();
             ResumeCoroutines(Coroutine.Wait.NextFrame);
             Broadcast(set => set.LateUpdate);
-            inEndOfFrame = true;
-            ResumeCoroutines(Coroutine.Wait.EndOfFrame);
-            inEndOfFrame = false;
 
             ProcessDestroys();
             if (pendingScene != null)
@@ -98,9 +94,9 @@ namespace UnityEngine
             destroys.Clear();
             pendingScene = null;
             activeSceneName = "";
-            inFrame = inEndOfFrame = false;
+            inFrame = false;
             fixedAccumulator = 0;
-            Time.timeValue = Time.unscaledTimeValue = 0;
+            Time.timeValue = 0;
             Time.frameDelta = Time.unscaledDeltaTime = 0f;
             Time.inFixedStep = false;
             Time.fixedSteps = 0;
@@ -121,8 +117,8 @@ namespace UnityEngine
                 return;
             Vector3 pa = a.transform.position, pb = b.transform.position;
             Vector3 dir = (pb - pa).sqrMagnitude < 1e-12f ? Vector3.right : (pb - pa).normalized;
-            SendPhysics(a, MakeCollision(b, dir * speed, (pa + pb) * 0.5f, -dir));
-            SendPhysics(b, MakeCollision(a, -dir * speed, (pa + pb) * 0.5f, dir));
+            SendPhysics(a, MakeCollision(b, dir * speed, (pa + pb) * 0.5f));
+            SendPhysics(b, MakeCollision(a, -dir * speed, (pa + pb) * 0.5f));
         }
 
         // OnTriggerEnter(Collider) on a with b's collider and on b with a's; a side whose other
@@ -148,7 +144,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object target, double due)> destroys = new List<(Object, double)>();
         static string pendingScene;
-        static bool inFrame, inEndOfFrame;
+        static bool inFrame;
         static double fixedAccumulator;
 
         sealed class InvokeEntry
@@ -316,17 +312,13 @@ namespace UnityEngine
             return (ca == null || ca.enabled) && (cb == null || cb.enabled);
         }
 
-        static Collision MakeCollision(GameObject other, Vector3 relativeVelocity, Vector3 point, Vector3 normal)
+        static Collision MakeCollision(GameObject other, Vector3 relativeVelocity, Vector3 point)
         {
-            Collider collider = other.GetComponent<Collider>();
             return new Collision
             {
                 gameObject = other,
-                collider = collider,
-                rigidbody = collider != null ? collider.attachedRigidbody : other.GetComponent<Rigidbody>(),
-                transform = other.transform,
                 relativeVelocity = relativeVelocity,
-                contacts = new[] { new ContactPoint { point = point, normal = normal } },
+                contacts = new[] { new ContactPoint { point = point } },
             };
         }
 
@@ -560,9 +552,6 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string methodName)
-            => invokes.Exists(e => !e.cancelled && ReferenceEquals(e.target, target) && e.method == methodName);
-
         // Due invokes fire once each; they wait while their object is inactive and still fire for
         // disabled behaviours.
         static void RunInvokes()
@@ -641,11 +630,6 @@ namespace UnityEngine
                     co.wait = Coroutine.Wait.FixedUpdate;
                     co.fixedMark = Time.fixedSteps;
                 }
-                else if (y is WaitForEndOfFrame)
-                {
-                    co.wait = Coroutine.Wait.EndOfFrame;
-                    co.frameMark = inFrame && !inEndOfFrame ? Time.frameCount : Time.frameCount + 1;
-                }
                 else if (co.other != null)
                 {
                     co.wait = Coroutine.Wait.Other;
@@ -664,8 +648,6 @@ namespace UnityEngine
                     continue;
                 if (phase == Coroutine.Wait.FixedUpdate)
                     ready = co.wait == phase && Time.fixedSteps > co.fixedMark;
-                else if (phase == Coroutine.Wait.EndOfFrame)
-                    ready = co.wait == phase && Time.frameCount >= co.frameMark;
                 else
                     ready = Time.frameCount > co.frameMark && (co.wait == Coroutine.Wait.NextFrame
                         || (co.wait == Coroutine.Wait.Seconds && Time.timeValue + TimeEpsilon >= co.due)

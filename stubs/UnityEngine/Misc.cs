@@ -10,13 +10,12 @@ namespace UnityEngine
     // The host's loop sets these; see Host.Frame.
     public static class Time
     {
-        internal static double timeValue, unscaledTimeValue;
+        internal static double timeValue;
         internal static float frameDelta;
         internal static bool inFixedStep;
         internal static long fixedSteps;
 
         public static float time => (float)timeValue;
-        public static float unscaledTime => (float)unscaledTimeValue;
         // Inside FixedUpdate it is fixedDeltaTime.
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float unscaledDeltaTime { get; internal set; }
@@ -29,25 +28,18 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Out.WriteLine(message == null ? "Null" : message.ToString());
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch,
-        English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic,
-        Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese,
-        Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        English, Russian, Vietnamese
     }
 
     public static class Application
     {
         // The host sets it; English by default.
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static bool isPlaying => true;
         public static void OpenURL(string url) => Host.Out.WriteLine("OpenURL: " + url);
 
         public static void Quit()
@@ -69,7 +61,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
 
         public static void Save()
@@ -98,8 +89,6 @@ namespace UnityEngine
                 return null;
             return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     }
 
     // ---- attributes: only markers here ----
@@ -111,44 +100,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : PropertyAttribute
-    {
-        public readonly float min, max;
-
-        public RangeAttribute(float min, float max)
-        {
-            this.min = min;
-            this.max = max;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute
     {
     }
 
@@ -162,16 +120,6 @@ namespace UnityEngine
             m_Type0 = requiredComponent;
             m_Type1 = requiredComponent2;
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class ExecuteInEditMode : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class DisallowMultipleComponent : Attribute
-    {
     }
 
     // There is no Android here: static calls are only written to Host.Out.

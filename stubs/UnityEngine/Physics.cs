@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public float mass = 1f;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool isKinematic;
         // Stored only: there is no gravity here.
         public bool useGravity = true;
@@ -46,12 +45,6 @@ namespace UnityEngine
                 maxAngularVelocityField = value;
                 angularVelocity = angularVelocityField;
             }
-        }
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
         }
 
         // The velocity change over one fixed step; for torque the mass stands for the inertia.
@@ -118,47 +111,20 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-
-        // The Rigidbody on this object or the nearest parent.
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody body = t.GetComponent<Rigidbody>();
-                    if (body != null)
-                        return body;
-                }
-                return null;
-            }
-        }
     }
 
     public class BoxCollider : Collider
     {
     }
 
-    public class SphereCollider : Collider
-    {
-    }
-
-    public class CapsuleCollider : Collider
-    {
-    }
-
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Transform transform { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }

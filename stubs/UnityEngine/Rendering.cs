@@ -7,30 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-
-        // The first enabled camera on an active object tagged "MainCamera", else the first camera.
-        public static Camera main
-        {
-            get
-            {
-                Camera first = null;
-                foreach (GameObject go in Host.ActiveObjects())
-                {
-                    foreach (Component c in go.components)
-                    {
-                        if (c is Camera cam && !cam.destroyed && cam.enabled)
-                        {
-                            if (go.CompareTag("MainCamera"))
-                                return cam;
-                            if (first == null)
-                                first = cam;
-                        }
-                    }
-                }
-                return first;
-            }
-        }
     }
 
     public class Light : Behaviour
@@ -40,13 +16,11 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
     {
-        public Color color { get; set; } = Color.white;
     }
 
     public static class Gizmos
@@ -54,10 +28,6 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
 
         public static void DrawWireSphere(Vector3 center, float radius)
-        {
-        }
-
-        public static void DrawSphere(Vector3 center, float radius)
         {
         }
 

@@ -27,7 +27,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public bool raycastTarget { get; set; } = true;
-        public Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform
         {
@@ -48,16 +47,11 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public PointerEventData()
-        {
-        }
-
         public PointerEventData(EventSystem eventSystem)
         {
         }
 
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 
@@ -92,16 +86,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call)
         {
             listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
         }
 
         public void Invoke()
