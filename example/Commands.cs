@@ -29,7 +29,10 @@ public static class Commands
             switch (w[0])
             {
                 case "click":
-                    Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null);
+                    Click(Find(w[1]), w[2], w.Skip(3).ToArray());
+                    break;
+                case "glyph":
+                    Glyph(w.Skip(1).Select(n => int.Parse(n, Inv)).ToArray());
                     break;
                 case "pointer":
                     Pointer(Find(w[1]), w[2], new Vector2(float.Parse(w[3], Inv), float.Parse(w[4], Inv)));
@@ -101,31 +104,36 @@ public static class Commands
 
     /// <summary>
     /// A button's message to the object; a property of that name is set instead, as dragging a
-    /// slider sets its value.
+    /// slider sets its value. A method of several parameters is called on its component.
     /// </summary>
-    static void Click(GameObject go, string method, string arg)
+    static void Click(GameObject go, string method, string[] args)
     {
-        int count = arg == null ? 0 : 1;
+        int count = args.Length;
         foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
         {
             MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
             if (m != null)
             {
-                if (arg == null)
+                ParameterInfo[] ps = m.GetParameters();
+                if (count == 0)
                 {
                     go.SendMessage(method);
                 }
+                else if (count == 1)
+                {
+                    go.SendMessage(method, Convert(args[0], ps[0].ParameterType));
+                }
                 else
                 {
-                    go.SendMessage(method, Convert(arg, m.GetParameters()[0].ParameterType));
+                    m.Invoke(c, args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray());
                 }
                 return;
             }
             PropertyInfo p = c.GetType().GetProperty(method);
-            if (p != null && p.CanWrite && arg != null)
+            if (p != null && p.CanWrite && count == 1)
             {
-                p.SetValue(c, Convert(arg, p.PropertyType));
+                p.SetValue(c, Convert(args[0], p.PropertyType));
                 return;
             }
         }
@@ -146,6 +154,11 @@ public static class Commands
         {
             return arg == "1" || arg == "true";
         }
+        if (type == typeof(Vector3))
+        {
+            float[] v = arg.Split(',').Select(n => float.Parse(n, Inv)).ToArray();
+            return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+        }
         if (type.IsEnum)
         {
             return Enum.Parse(type, arg);
@@ -159,6 +172,26 @@ public static class Commands
             return Find(arg).GetComponent(type);
         }
         return arg;
+    }
+
+    /// <summary>
+    /// A font glyph of the given rectangle: sets the kerning pairs, trims it to the bounds and
+    /// prints the kerning asked back and the trimmed fields.
+    /// </summary>
+    static void Glyph(int[] n)
+    {
+        BMGlyph glyph = new BMGlyph { x = n[0], y = n[1], width = n[2], height = n[3] };
+        for (int i = 8; i < n.Length; i += 2)
+        {
+            glyph.SetKerning(n[i], n[i + 1]);
+        }
+        glyph.Trim(n[4], n[5], n[6], n[7]);
+        for (int i = 8; i < n.Length; i += 2)
+        {
+            Host.Out.WriteLine("kerning after " + n[i] + ": " + glyph.GetKerning(n[i]));
+        }
+        Host.Out.WriteLine(string.Format(Inv, "trimmed: x {0}, y {1}, width {2}, height {3}, offsetX {4}, offsetY {5}",
+            glyph.x, glyph.y, glyph.width, glyph.height, glyph.offsetX, glyph.offsetY));
     }
 
     static void Pointer(GameObject go, string kind, Vector2 position)
@@ -209,6 +242,11 @@ public static class Commands
     static void Show(GameObject go, string indent)
     {
         List<string> shown = new List<string>();
+        float angle = go.transform.eulerAngles.z;
+        if (angle != 0f)
+        {
+            shown.Add("rotation " + angle.ToString("0.##", Inv));
+        }
         Vector3 scale = go.transform.localScale;
         if (scale != Vector3.one)
         {
