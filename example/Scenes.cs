@@ -177,6 +177,7 @@ public static class Scenes
             ui.groupHeroButton[i] = Obj("HeroButton" + i, ui.gameObject, i * 100).AddComponent<UISprite>().transform;
         }
         ui.lbOldPrice = Label(Obj("OldPrice", ui.gameObject), "lbOldPrice");
+        ui.lbPercent = Label(ui.lbOldPrice.transform.parent.gameObject, "lbPercent");
         ui.groupBuy = Obj("groupBuy", ui.gameObject);
         ui.buttonInapp = Obj("buttonInapp", ui.groupBuy);
         ui.buttonVideo = Obj("buttonVideo", ui.groupBuy);

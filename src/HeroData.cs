@@ -1,6 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// One hero's prices and stats. Only id and the two upgrade levels are saved, as
-/// "id:healthLevel:damageLevel" (no '-', which GameData joins the saved heroes with).
+/// "id:healthLevel:damageLevel" (no '-', which GameData joins the saved heroes with); the videos
+/// watched are saved apart, per id.
 /// </summary>
 public class HeroData
 {
@@ -9,7 +12,11 @@ public class HeroData
     public float basePrice;
     public float realInappPrice;
     public int videoPrice;
-    public int videoWatched;
+    public int videoWatched
+    {
+        get { return PlayerPrefs.GetInt("VideoWatched" + id, 0); }
+        set { PlayerPrefs.SetInt("VideoWatched" + id, value); }
+    }
     public int baseHealth;
     public int maxHealth;
     public int baseDamage;

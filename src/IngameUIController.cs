@@ -21,10 +21,12 @@ public class IngameUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the hero tried for free, and equips it.
+    /// Keeps the hero tried for free, and equips it; with none on trial (-1) it changes nothing.
     /// </summary>
     public void callsuccessbuyheroes()
     {
+        if (GameConfig.instance.TryFreeHero == -1)
+            return;
         GameData.instance.UnlockHero(GameConfig.instance.TryFreeHero);
         GameConfig.instance.UsingHero = GameConfig.instance.TryFreeHero;
     }

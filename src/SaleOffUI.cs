@@ -20,6 +20,7 @@ public class SaleOffUI : MonoBehaviour
     public void callsuccesssaleoffwithvideo()
     {
         panel.SetActive(false);
+        ShopAllUI.instance.ShowShopAll();
         ShopAllUI.instance.boosterUI.ShowShop(discount);
     }
 }

@@ -198,6 +198,9 @@ public class GameplayTests
     public void InGameVideoKeepsTheTriedHeroAndHelpLendsOne()
     {
         Play.Start("gameplay");
+        GameConfig.instance.TryFreeHero = -1;
+        Play.Do("click ButtonAD OnClick 5");
+        Assert.Empty(GameData.instance.HeroUnlocks);
         Play.Do("click ButtonAD OnClick 6");
         int lent = GameConfig.instance.TryFreeHero;
         Assert.InRange(lent, 0, 7);

@@ -175,12 +175,14 @@ public class MenuTests
     [Fact]
     public void SaleOffOpensTheBoosterShopAtItsDiscount()
     {
-        Play.Start("menu", () => PlayerPrefs.SetInt("Coin", 1000));
+        Play.Start("menu", () => { PlayerPrefs.SetInt("Coin", 1000); PlayerPrefs.SetInt("Language", 0); });
         ShopAllUI.instance.saleOffUI.showChance = 1;
         Play.Do("click Menu Options", "click Menu HideOptions");
         Assert.True(Play.Shown("SaleOffPanel"));
         Play.Do("click ButtonAD OnClick 7");
         Assert.False(Play.Shown("SaleOffPanel"));
+        Assert.Equal(1, Play.Find("BoosterPanel").GetComponent<UIPanel>().alpha);
+        Assert.Equal("Back", Play.Text("lbBack"));
         Assert.Equal("[b]150", Play.Text("ShieldItem", "lbPrice"));
         Play.Do("click ShieldItem Buy");
         Assert.Equal(850, Play.Coin);

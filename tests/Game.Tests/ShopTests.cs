@@ -161,6 +161,8 @@ public class ShopTests
         Play.Start("menu");
         Play.Do("click Menu ShopHeroes", "click ShopHeroes ShowHero 2", "click ShopHeroes BuyWithVideo", "click ShopHeroes BuyWithVideo");
         Assert.Equal("1", Play.Text("lbPriceVideo"));
+        Play.Do("click ShopHeroes ShowHero 0", "load menu", "click Menu ShopHeroes", "click ShopHeroes ShowHero 2");
+        Assert.Equal("1", Play.Text("lbPriceVideo"));
         Assert.False(GameData.instance.HasHero(2));
         Play.Do("click ShopHeroes BuyWithVideo");
         Assert.True(GameData.instance.HasHero(2));
