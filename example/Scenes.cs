@@ -266,6 +266,7 @@ public static class Scenes
     static void Gameplay(GameObject root, bool tutorial)
     {
         GameplayController gameplay = Obj("Gameplay", root).AddComponent<GameplayController>();
+        gameplay.tutorial = tutorial;
         gameplay.ingameUI = Obj("IngameUI", root).AddComponent<IngameUIController>();
         Fill(gameplay.ingameUI);
         PanelContinueEndless panel = Obj("ContinuePanel", root).AddComponent<PanelContinueEndless>();
@@ -277,7 +278,6 @@ public static class Scenes
         // The shake moves the rig and the camera inside it follows the players.
         GameObject rig = Obj("CameraRig", root);
         rig.AddComponent<CameraShake>();
-        rig.AddComponent<CameraShakeCaller>();
         GameObject cam = Obj("MainCamera", rig);
         cam.transform.position = new Vector3(0, 0, -10);
         cam.tag = "MainCamera";
@@ -291,46 +291,48 @@ public static class Scenes
         Obj("dat", map.gameObject, 0, -12).AddComponent<SpriteRenderer>();
         Obj("quad51", map.gameObject, 0, -14).AddComponent<SpriteRenderer>();
         map.playerSpawnPosition = new List<Transform> { Obj("player spawn", map.gameObject, -10, 0).transform };
-        map.botSpawnPosition = new List<Transform> { Obj("bot spawn", map.gameObject, 10, 0).transform };
+        map.botSpawnPosition = new List<Transform> { Obj("bot spawn", map.gameObject, 10, 0).transform, Obj("bot spawn 2", map.gameObject, 20, 0).transform };
         map.weaponsSpawnPosition = new List<Transform> { Obj("weapon spawn", map.gameObject, 0, 5).transform };
         SupplyBox box = Body(Obj("SupplyBox", map.gameObject, 0, -6)).AddComponent<SupplyBox>();
         box.content = Body(Obj("WeaponDrop", prefabs));
         Body(Obj("Bomb", map.gameObject, 5, -8)).AddComponent<Bomb>();
-
-        Stickman player = MakeStickman(root, "Player", 0, -10);
-        Stickman bot = MakeStickman(root, "Bot", 1, 10);
-        Canvas2DirectionJoystick joystick = Obj("Joystick", root, -300, -200).AddComponent<Canvas2DirectionJoystick>();
-        joystick.joyBackground = joystick.gameObject.AddComponent<Image>();
-        joystick.joyButton = Obj("JoyButton", joystick.gameObject).AddComponent<Image>();
-        joystick.length = 100;
-        player.GetComponent<StickmanMovement>().joystick = joystick;
 
         GameObject effect = Obj("HitEffect", prefabs);
         effect.AddComponent<Light>().intensity = 2;
         effect.AddComponent<PixelArsenal.PixelArsenalLightFade>();
         effect.AddComponent<PixelArsenal.PixelArsenalRotation>().rotateVector = new Vector3(0, 0, 90);
         Object.Instantiate(effect, root.transform).name = "Effect";
+        // What the bullets leave where they land shakes the camera.
+        effect.AddComponent<CameraShakeCaller>();
 
-        Transform target = bot.hip;
-        Bullet plain = Shot(root, "Bullet", BULLET_TYPE.NORMAL, player, target, effect);
-        Bullet freeze = Shot(root, "FreezeBullet", BULLET_TYPE.NORMAL, player, target, effect);
+        Bullet plain = Shot("Bullet", BULLET_TYPE.NORMAL, effect);
+        Bullet freeze = Shot("FreezeBullet", BULLET_TYPE.NORMAL, effect);
         freeze.freezeEffect = true;
         freeze.freezeObject = Body(Obj("Ice", prefabs));
-        Bullet rocket = Shot(root, "Rocket", BULLET_TYPE.ROCKET, player, target, effect);
-        rocket.explode = Shot(prefabs, "Explosion", BULLET_TYPE.TRIGGER, player, target, effect);
+        Bullet rocket = Shot("Rocket", BULLET_TYPE.ROCKET, effect);
+        rocket.explode = Shot("Explosion", BULLET_TYPE.TRIGGER, effect);
         rocket.explode.aliveTime = 1;
         rocket.explode.GetComponent<BoxCollider>().isTrigger = true;
-        Bullet fire = Shot(root, "FireBullet", BULLET_TYPE.FIRE, player, target, effect);
+        rocket.explode.gameObject.AddComponent<CameraShakeCaller>();
+        Bullet fire = Shot("FireBullet", BULLET_TYPE.FIRE, effect);
         fire.GetComponent<BoxCollider>().isTrigger = true;
-        // The gun's firing is not in these sources: the shots leave as it would send them.
-        plain.SetVelocity();
-        freeze.SetVelocity();
-        rocket.SetVelocity();
-        fire.SetVelocity();
+
+        Stickman player = MakeStickman(root, "Player", 0, -10, plain);
+        MakeStickman(root, "Bot", 1, 10, plain);
+        // The other kinds of shot have guns of their own in the player's hand.
+        GameObject hand = player.transform.Find("PlayerHand").gameObject;
+        Gun(hand, "FreezeGun", freeze);
+        Gun(hand, "RocketGun", rocket);
+        Gun(hand, "FireGun", fire);
+        Canvas2DirectionJoystick joystick = Obj("Joystick", root, -300, -200).AddComponent<Canvas2DirectionJoystick>();
+        joystick.joyBackground = joystick.gameObject.AddComponent<Image>();
+        joystick.joyButton = Obj("JoyButton", joystick.gameObject).AddComponent<Image>();
+        joystick.length = 100;
+        player.GetComponent<StickmanMovement>().joystick = joystick;
 
         if (tutorial)
         {
-            GameObject hint = Obj("JoystickHint", root, -300, -200);
+            GameObject hint = Obj("JoystickHint", joystick.gameObject);
             hint.AddComponent<TweenPosition>().enabled = false;
             hint.AddComponent<MoveRepeat>().side = 1;
         }
@@ -343,25 +345,33 @@ public static class Scenes
         return go;
     }
 
-    static Bullet Shot(GameObject parent, string name, BULLET_TYPE type, Stickman shooter, Transform target, GameObject effect)
+    /// <summary>
+    /// A bullet prefab; the gun that fires a copy gives it its shooter, target and damage.
+    /// </summary>
+    static Bullet Shot(string name, BULLET_TYPE type, GameObject effect)
     {
-        GameObject go = Body(Obj(name, parent, shooter.hip.position.x + 2, shooter.hip.position.y));
+        GameObject go = Body(Obj(name, prefabs));
         Bullet bullet = go.AddComponent<Bullet>();
         bullet.type = type;
         bullet.rBody = go.GetComponent<Rigidbody>();
         bullet.rBody.drag = 0;
-        bullet.direction = target;
-        bullet.shooter = shooter;
-        bullet.damage = 30;
         bullet.noEffect = effect;
         return bullet;
+    }
+
+    static Weapon Gun(GameObject hand, string name, Bullet bullet)
+    {
+        Weapon gun = Obj(name, hand, 1, 0).AddComponent<Weapon>();
+        gun.bullet = bullet;
+        gun.damage = 30;
+        return gun;
     }
 
     /// <summary>
     /// A ragdoll: hip, neck, legs and knees, each animated limb a "Stickman"-tagged part, and a hand
     /// holding a gun that aims.
     /// </summary>
-    static Stickman MakeStickman(GameObject root, string name, int allyFlag, float x)
+    static Stickman MakeStickman(GameObject root, string name, int allyFlag, float x, Bullet bullet)
     {
         GameObject go = Obj(name, root, x, 0);
         PartAnimationController anim = go.AddComponent<PartAnimationController>();
@@ -377,7 +387,7 @@ public static class Scenes
         stickman.hip = anim.hip.transform;
 
         GameObject hand = Obj(name + "Hand", go, 0.5f, 1);
-        hand.AddComponent<StickmanHolder>().CurrentWeapon = Obj(name + "Gun", hand, 1, 0).AddComponent<Weapon>();
+        hand.AddComponent<StickmanHolder>().CurrentWeapon = Gun(hand, name + "Gun", bullet);
         AimTarget aim = hand.AddComponent<AimTarget>();
         aim.startPosition = hand.transform;
         aim.endPosition = Obj("muzzle", hand, 1, 0).transform;

@@ -26,7 +26,9 @@ public class IngameUIController : MonoBehaviour
     public void callsuccessbuyheroes()
     {
         if (GameConfig.instance.TryFreeHero == -1)
+        {
             return;
+        }
         GameData.instance.UnlockHero(GameConfig.instance.TryFreeHero);
         GameConfig.instance.UsingHero = GameConfig.instance.TryFreeHero;
     }

@@ -41,8 +41,14 @@ public class Stickman : MonoBehaviour
         if (health <= 0)
         {
             health = 0;
+            // In endless mode a hit that would down the player opens the continue panel instead.
+            if (attacker != null && GameplayController.instance.ShowContinue(this))
+            {
+                return;
+            }
             isAlive = false;
             GetComponent<PartAnimationController>().StopAllAnims();
+            GameplayController.instance.OnStickmanDown(this);
         }
     }
 

@@ -22,6 +22,18 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObjectField.GetComponent<T>();
         public Component GetComponent(System.Type type) => gameObjectField.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
+
+        // Self first, then each parent up to the root.
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default;
+        }
     }
 
     public class Behaviour : Component

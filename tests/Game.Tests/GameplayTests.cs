@@ -20,6 +20,81 @@ public class GameplayTests
         Play.Do("wait 4");
     }
 
+    /// <summary>
+    /// A match started from the menu as LoadGame starts it, after the countdown.
+    /// </summary>
+    static void Match(string modeWorldLevel)
+    {
+        Play.Start("menu", () => PlayerPrefs.SetInt("TutorialFirstTime", 1));
+        Play.Do("click Menu LoadGame " + modeWorldLevel, "wait 4");
+    }
+
+    static void Down(Stickman stickman, Stickman attacker) => stickman.TakeDamage(attacker, stickman.health, stickman.listStickmanPart[0]);
+
+    [Fact]
+    public void LevelIsWonWhenEveryBotIsDownAndOnlyANormalOneSavesIt()
+    {
+        Match("NORMAL 0 2");
+        Stickman far = Play.Find("Bot(Clone)").GetComponent<Stickman>();
+        Assert.Equal(new[] { 90, 60 }, new[] { Bot.health, far.health });
+        Assert.Equal(20, far.hip.position.x, 1);
+        Assert.Equal(3, GameplayController.instance.players.Count);
+        Player.TakeDamage(Bot, 70, Player.listStickmanPart[0]);
+        Down(Bot, Player);
+        Play.Do("wait 2.1");
+        Assert.Equal("gameplay", Play.Scene);
+        Down(far, Player);
+        Play.Do("wait 2.1");
+        Assert.Equal("menu", Play.Scene);
+        Assert.Equal(2, GameData.instance.GetLevelStar(0, 2));
+        Assert.True(GameData.instance.CheckHasLevel(0, 3));
+        Assert.True(Play.Shown("LevelsPanel"));
+
+        Match("TRYFREE 1 0");
+        Down(Bot, Player);
+        Play.Do("wait 2.1");
+        Assert.Equal("menu", Play.Scene);
+        Assert.False(GameData.instance.CheckHasLevel(1, 1));
+        Assert.Equal(0, GameData.instance.GetLevelStar(1, 0));
+    }
+
+    [Fact]
+    public void LevelIsLostWithThePlayerOrWhenTheClockRunsOut()
+    {
+        Match("NORMAL 0 0");
+        Down(Player, Bot);
+        Play.Do("wait 2.1");
+        Assert.Equal("menu", Play.Scene);
+        Assert.Equal(0, GameData.instance.GetLevelStar(0, 0));
+        Assert.False(GameData.instance.CheckHasLevel(0, 1));
+        Match("NORMAL 0 0");
+        Play.Do("wait 85");
+        Assert.Equal("gameplay", Play.Scene);
+        Play.Do("wait 4");
+        Assert.Equal("menu", Play.Scene);
+    }
+
+    [Fact]
+    public void EndlessRunSendsAFreshBotForEachDownedAndKeepsTheBest()
+    {
+        Match("ENDLESS -1 -1");
+        Down(Bot, Player);
+        Play.Do("wait 0.1");
+        Stickman fresh = Play.Find("Bot(Clone)").GetComponent<Stickman>();
+        Assert.True(fresh.isAlive);
+        Assert.Equal(10, fresh.hip.position.x, 1);
+        Assert.Equal(new[] { Player, fresh }, GameplayController.instance.players);
+        Player.TakeDamage(fresh, 150, Player.listStickmanPart[0]);
+        Assert.True(Player.isAlive);
+        Assert.True(Play.Shown("ContinueDialog"));
+        Play.Do("wait 10.1");
+        Assert.False(Player.isAlive);
+        Assert.Equal("00:00", Host.FindAny("lbTimeLeft").GetComponent<UILabel>().text);
+        Play.Do("wait 2");
+        Assert.Equal("menu", Play.Scene);
+        Assert.Equal(1, GameData.instance.EndlessBest);
+    }
+
     [Fact]
     public void MatchSlidesTheMapInCountsDownAndKeepsTheClock()
     {
@@ -56,28 +131,39 @@ public class GameplayTests
     public void JoystickMakesThePlayerRunToItsSideAndStand()
     {
         Fight();
-        Play.Do("pointer Joystick down -350 -200");
+        Transform hip = Play.Find("PlayerHip").transform;
+        Play.Do("pointer Joystick down -350 -200", "wait 0.5");
         Assert.True(Running("Player"));
         Assert.Equal(-1, Play.Find("Player").GetComponent<StickmanMovement>().lookSide);
-        Play.Do("pointer Joystick drag 0 -200");
+        Assert.Equal(-15, hip.position.x, 0);
+        Play.Do("pointer Joystick drag 0 -200", "wait 1");
         Assert.Equal(1, Play.Find("Joystick").GetComponent<Canvas2DirectionJoystick>().Value);
         Assert.Equal(1, Play.Find("Player").GetComponent<StickmanMovement>().lookSide);
-        Play.Do("pointer Joystick up 0 -200");
+        Assert.Equal(-5, hip.position.x, 0);
+        Play.Do("pointer Joystick up 0 -200", "wait 0.5");
         Assert.False(Running("Player"));
         Assert.False(Running("Bot"));
+        Assert.Equal(-5, hip.position.x, 0);
+        Player.movement.Freeze();
+        Play.Do("pointer Joystick down -350 -200", "wait 0.5");
+        Assert.Equal(-5, hip.position.x, 0);
     }
 
     [Fact]
-    public void BulletHitsTheOtherSideOnce()
+    public void FiredShotLeavesTheGunTowardItsTargetAndHitsTheOtherSideOnce()
     {
         Fight();
-        Play.Do("collide Rocket PlayerNeck");
-        Assert.Equal(100, Player.health);
-        GameObject bullet = Play.Find("Bullet");
+        Play.Do("click BotGun Fire PlayerHip", "collide Bullet(Clone) BotNeck");
+        Assert.Equal(60, Bot.health);
+        Play.Do("click PlayerGun Fire BotHip");
+        GameObject bullet = Play.Find("Bullet(Clone)");
+        Assert.Equal(-8.5f, bullet.transform.position.x, 0);
+        Assert.Equal(50, bullet.GetComponent<Rigidbody>().velocity.x, 0);
+        Assert.True(Play.Find("PlayerHand").GetComponent<AimTarget>().target.x > 0);
         Host.Collide(bullet, Play.Find("BotNeck"), 50);
         Host.Collide(bullet, Play.Find("BotHip"), 50);
         Play.Do("wait 0.1");
-        Assert.Equal(70, Bot.health);
+        Assert.Equal(30, Bot.health);
         Assert.True(bullet == null);
     }
 
@@ -85,8 +171,8 @@ public class GameplayTests
     public void FreezingBulletStunsAndPinsThePart()
     {
         Fight();
-        Play.Do("collide FreezeBullet BotHip");
-        Assert.Equal(100, Bot.health);
+        Play.Do("click FreezeGun Fire BotHip", "collide FreezeBullet(Clone) BotHip");
+        Assert.Equal(60, Bot.health);
         Assert.NotNull(Play.Find("BotHip").GetComponent<FixedJoint>());
         Assert.NotNull(Play.Find("Ice(Clone)"));
         Play.Do("wait 3.1");
@@ -98,12 +184,12 @@ public class GameplayTests
     public void RocketExplodesIntoATriggerThatHitsEarlyOnly()
     {
         Fight();
-        Play.Do("collide Rocket BotNeck", "trigger Explosion(Clone) BotHip");
-        Assert.Equal(40, Bot.health);
+        Play.Do("click RocketGun Fire BotHip", "collide Rocket(Clone) ground", "trigger Explosion(Clone) BotHip");
+        Assert.Equal(30, Bot.health);
         Play.Do("trigger Explosion(Clone) PlayerHip");
         Assert.Equal(100, Player.health);
         Play.Do("wait 0.5", "trigger Explosion(Clone) BotLeftLeg");
-        Assert.Equal(40, Bot.health);
+        Assert.Equal(30, Bot.health);
         Play.Do("wait 0.5");
         Assert.Null(Host.FindAny("Explosion(Clone)"));
     }
@@ -112,22 +198,23 @@ public class GameplayTests
     public void FireBulletStopsWhereItBurns()
     {
         Fight();
-        Play.Do("trigger FireBullet BotLeftLeg");
-        Assert.Equal(70, Bot.health);
-        Assert.Equal(Vector3.zero, Play.Find("FireBullet").GetComponent<Rigidbody>().velocity);
-        Play.Do("trigger FireBullet BotHip");
-        Assert.Equal(70, Bot.health);
+        Play.Do("click FireGun Fire BotHip", "trigger FireBullet(Clone) BotLeftLeg");
+        Assert.Equal(30, Bot.health);
+        Assert.Equal(Vector3.zero, Play.Find("FireBullet(Clone)").GetComponent<Rigidbody>().velocity);
+        Play.Do("trigger FireBullet(Clone) BotHip");
+        Assert.Equal(30, Bot.health);
         Play.Do("wait 2");
-        Assert.Null(Host.FindAny("FireBullet"));
+        Assert.Null(Host.FindAny("FireBullet(Clone)"));
     }
 
     [Fact]
     public void BulletOnTheGroundLeavesAnEffect()
     {
         Fight();
-        Play.Do("collide Bullet ground");
-        Assert.Null(Host.FindAny("Bullet"));
+        Play.Do("click PlayerGun Fire BotHip", "collide Bullet(Clone) ground");
+        Assert.Null(Host.FindAny("Bullet(Clone)"));
         Assert.NotNull(Host.FindAny("HitEffect(Clone)"));
+        Assert.True(CameraShake.shakeDuration > 0);
         Assert.Equal("Ground", Play.Find("ground").tag);
     }
 
@@ -148,9 +235,9 @@ public class GameplayTests
     public void SupplyBoxBreaksAfterItsHitsAndDropsItsContent()
     {
         Fight();
-        Play.Do("collide Bullet SupplyBox", "collide Rocket SupplyBox");
+        Play.Do("click PlayerGun Fire SupplyBox", "collide Bullet(Clone) SupplyBox", "click RocketGun Fire SupplyBox", "collide Rocket(Clone) SupplyBox");
         Assert.NotNull(Play.Find("SupplyBox"));
-        Play.Do("collide FreezeBullet SupplyBox");
+        Play.Do("click FreezeGun Fire SupplyBox", "collide FreezeBullet(Clone) SupplyBox");
         Assert.Null(Host.FindAny("SupplyBox"));
         Assert.NotNull(Play.Find("WeaponDrop(Clone)"));
     }
@@ -158,10 +245,11 @@ public class GameplayTests
     [Fact]
     public void ContinuePanelRespawnsForCoinsOrAVideo()
     {
-        Play.Start("gameplay", () => PlayerPrefs.SetInt("Coin", 700));
-        Play.Do("wait 4", "click ContinuePanel ShowPanel Player", "wait 3.5");
-        Assert.Equal("00:06", Play.Text("lbTimeLeft"));
+        Match("ENDLESS -1 -1");
+        PlayerPrefs.SetInt("Coin", 700);
         Player.TakeDamage(Bot, 100, Player.listStickmanPart[0]);
+        Play.Do("wait 3.5");
+        Assert.Equal("00:06", Play.Text("lbTimeLeft"));
         Play.Do("click ContinuePanel RespawnWithCoin");
         Assert.Equal(200, Play.Coin);
         Assert.True(Player.isAlive);
@@ -173,16 +261,6 @@ public class GameplayTests
         Play.Do("click ContinuePanel RespawnWithVideo");
         Assert.False(Play.Shown("ContinueDialog"));
         Assert.Equal(100, Player.health);
-    }
-
-    [Fact]
-    public void ContinuePanelTimesOutOnThePlayer()
-    {
-        Fight();
-        Play.Do("click ContinuePanel ShowPanel Player", "wait 10.1");
-        Assert.False(Player.isAlive);
-        Assert.False(Play.Shown("ContinueDialog"));
-        Assert.Equal("00:00", Host.FindAny("lbTimeLeft").GetComponent<UILabel>().text);
     }
 
     [Fact]

@@ -137,6 +137,13 @@ public class MenuTests
         Play.Do("click Menu Endless");
         Assert.Equal("tutorial", Play.Scene);
         Assert.Equal(GAME_MODE.ENDLESS, GameConfig.instance.SelectingMode);
+        Stickman bot = Play.Find("Bot").GetComponent<Stickman>();
+        Play.Do("wait 4");
+        bot.TakeDamage(null, 100, bot.listStickmanPart[0]);
+        Play.Do("wait 2.1");
+        Assert.Equal("gameplay", Play.Scene);
+        Assert.True(GameData.instance.DoneTutorialFirstTime);
+        Assert.Equal(GAME_MODE.ENDLESS, GameConfig.instance.SelectingMode);
         Play.Start("menu", () =>
         {
             TutorialDone();
