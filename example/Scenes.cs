@@ -283,7 +283,8 @@ public static class Scenes
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>().orthographicSize = 40;
         cam.AddComponent<CameraFollow>().allowFollow = true;
-        Obj("ShakeRig", root).AddComponent<mycamshake.CameraShake>().tweenTime = 0.2f;
+        // The shake's home is where the scene puts it, away from the origin.
+        Obj("ShakeRig", root, 0, 5).AddComponent<mycamshake.CameraShake>().tweenTime = 0.2f;
 
         MapPrefab map = Obj("Map", root).AddComponent<MapPrefab>();
         map.curve = AnimationCurve.Linear(0, 0, 1, 1);

@@ -18,6 +18,8 @@ public class CameraFollow : MonoBehaviour
 	}
 
     float CameraSmoothTime = .1f;	// Time it takes for camera to catch up
+    float result=0;
+    Vector3 velocity = Vector3.zero;
 
 
     public bool allowFollow;
@@ -49,8 +51,6 @@ public class CameraFollow : MonoBehaviour
         float visibleX = playersMaxX - playersMinX;
         float visibleY = playersMaxY - playersMinY;
 
-        float result=0;
-        Vector3 velocity = Vector3.zero;
         Vector3 posNo3DZ = new Vector3((playersMinX + playersMaxX) * .5f, (playersMaxY + playersMinY) * .5f, -10);
 
 

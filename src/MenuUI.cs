@@ -189,6 +189,7 @@ public class MenuUI : MonoBehaviour {
       listDailyItem[i].SetItem(listDailyAmount[i], i, day);
     }
     today = day;
+    MenuLevel++;
     dailyBonusPanel.SetActive(true);
   }
 

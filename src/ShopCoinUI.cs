@@ -97,8 +97,7 @@ public class ShopCoinUI : MonoBehaviour
 			int count = values [i].Split ('-').Length;
 			
 			int coin = int.Parse (values [i].Split ('-') [0]);
-			// Parsed with the current culture, so a comma decimal locale reads "1.99" differently.
-			float price = float.Parse (values [i].Split ('-') [1]);
+			float price = float.Parse (values [i].Split ('-') [1], System.Globalization.CultureInfo.InvariantCulture);
 
 			int addfree;
 			if (count < 3)

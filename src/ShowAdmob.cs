@@ -44,7 +44,7 @@ public class ShowAdmob : MonoBehaviour
         }
 
         // A later copy destroys itself so only the first instance survives scene loads.
-        if (mInstance)
+        if (mInstance && mInstance != this)
         {
             Destroy(this.gameObject);
         }

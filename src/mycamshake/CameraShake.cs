@@ -20,6 +20,7 @@ namespace mycamshake {
       // Home position is read once here; moving the camera later still brings it back to this
       // point.
       basePos = transform.position;
+      shakePos = basePos;
     }
 
     // Update is called once per frame

@@ -301,11 +301,12 @@ public class GameplayTests
         Assert.Equal(Vector3.zero, rig.localPosition);
 
         mycamshake.CameraShake shake = mycamshake.CameraShake.instance;
+        Assert.Equal(5, shake.transform.position.y, 2);
         shake.AddShake(Vector3.right, 2);
         shake.AddShake(Vector3.up, 2);
         Play.Do("wait 0.1");
         Assert.True(shake.transform.position.x > 0);
-        Assert.Equal(0, shake.transform.position.y);
+        Assert.Equal(5, shake.transform.position.y, 2);
         Play.Do("wait 1");
         Assert.Equal(0, shake.transform.position.x, 2);
     }

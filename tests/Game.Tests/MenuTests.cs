@@ -210,5 +210,25 @@ public class MenuTests
         reward.AddListener(() => rewarded = true);
         ShowAdmob.Instance.ShowAd(reward);
         Assert.True(rewarded);
+
+        // A script that asks for the ad manager before its Awake does not make it destroy itself.
+        Host.Reset();
+        GameObject root = new GameObject("Scene");
+        root.SetActive(false);
+        GameObject reader = new GameObject("Reader");
+        reader.transform.SetParent(root.transform, false);
+        reader.AddComponent<ReadsAdsOnAwake>();
+        GameObject ads = new GameObject("ShowAdmob");
+        ads.transform.SetParent(root.transform, false);
+        ads.AddComponent<ShowAdmob>();
+        root.SetActive(true);
+        Host.Frame();
+        Assert.True(ads != null);
+        Assert.Same(ads, ShowAdmob.Instance.gameObject);
+    }
+
+    class ReadsAdsOnAwake : MonoBehaviour
+    {
+        void Awake() => _ = ShowAdmob.Instance;
     }
 }

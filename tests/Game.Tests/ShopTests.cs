@@ -59,8 +59,20 @@ public class ShopTests
         GameConfig.instance.DoneLoadDiscountFromAPI("40:50");
         Assert.Equal("20", GameConfig.DiscountValues);
         Assert.Equal(System.DateTime.Today, GameConfig.DiscountDay);
-        Assert.Throws<System.ArgumentException>(() => GameConfig.instance.DoneLoadHeroFromAPI("3-1.5:3-2.5"));
+        // Server prices read the same on a device whose decimal separator is a comma.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Throws<System.ArgumentException>(() => GameConfig.instance.DoneLoadHeroFromAPI("3-1.5:3-2.5"));
+            GameConfig.instance.DoneLoadInappCoinFromAPI("5000-0.99-0:1-1-1:2-2-2:3-3-3:4-4");
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal(1.5f, GameConfig.instance.HeroPriceDictionary[3]);
+        Assert.Equal(0.99f, CoinUI.items[0].price);
     }
 
     [Fact]
