@@ -73,29 +73,29 @@ public class BMGlyph
 	/// </summary>
 	public void Trim(int xMin, int yMin, int xMax, int yMax)
 	{
-		int num = this.x + this.width;
-		int num2 = this.y + this.height;
+		int right = this.x + this.width;
+		int bottom = this.y + this.height;
 		if (this.x < xMin)
 		{
-			int num3 = xMin - this.x;
-			this.x += num3;
-			this.width -= num3;
-			this.offsetX += num3;
+			int dx = xMin - this.x;
+			this.x += dx;
+			this.width -= dx;
+			this.offsetX += dx;
 		}
 		if (this.y < yMin)
 		{
-			int num4 = yMin - this.y;
-			this.y += num4;
-			this.height -= num4;
-			this.offsetY += num4;
+			int dy = yMin - this.y;
+			this.y += dy;
+			this.height -= dy;
+			this.offsetY += dy;
 		}
-		if (num > xMax)
+		if (right > xMax)
 		{
-			this.width -= num - xMax;
+			this.width -= right - xMax;
 		}
-		if (num2 > yMax)
+		if (bottom > yMax)
 		{
-			this.height -= num2 - yMax;
+			this.height -= bottom - yMax;
 		}
 	}
 }
