@@ -1,6 +1,6 @@
 /// <summary>
 /// The game's enums. ClickType's order matters: ButtonAD casts inspector integers to it, and
-/// ShopCoinItem clicks id + 10 for Coin_1.
+/// ShopCoinItem clicks Coin_1 + id.
 /// </summary>
 public enum GAME_MODE
 {

@@ -195,7 +195,7 @@ public class MenuUI : MonoBehaviour {
 
   // daily bonus
   public void FreeCollectByVedio() {
-    FindObjectOfType<ButtonAD>().OnClick(4);
+    FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T4);
   }
   // daily bonus
   public void CollectPrizeX2() {

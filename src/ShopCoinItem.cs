@@ -107,7 +107,7 @@ public class ShopCoinItem : MonoBehaviour
 
 	public void Select()
 	{
-        GameObject.FindObjectOfType<ButtonAD>().OnClick(id + 10);
+        GameObject.FindObjectOfType<ButtonAD>().OnClick((int)ClickType.Coin_1 + id);
     }
 
     /// <summary>

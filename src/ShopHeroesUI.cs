@@ -291,7 +291,7 @@ public class ShopHeroesUI : MonoBehaviour
     }
     private void BuyWithVideo()
     {
-        GameObject.FindObjectOfType<ButtonAD>().OnClick(2);
+        GameObject.FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T2);
     }
 
 
@@ -421,7 +421,7 @@ public class ShopHeroesUI : MonoBehaviour
 
 	public void TryForFree()
 	{
-        GameObject.FindObjectOfType<ButtonAD>().OnClick(1);
+        GameObject.FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T1);
 	}
     /// <summary>
     /// Map 0 and the selected hero are set before loading the trial mode; nothing loads if no
