@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class BoosterItem : MonoBehaviour
@@ -62,11 +61,5 @@ public class BoosterItem : MonoBehaviour
     {
         Select();
         mUI.BuyBooster(id, price);
-
-        try
-        {
-        }catch(Exception){
-            
-        }
     }
 }

@@ -109,7 +109,7 @@ public class Bullet : MonoBehaviour
                 if(freezeEffect){
                     float stunTime = 3f;
                     hitPart.stickman.movement.Stun(stunTime);
-                    GameObject ice = (GameObject)Instantiate(freezeObject, collision.contacts[0].point, Quaternion.identity);
+                    GameObject ice = Instantiate(freezeObject, collision.contacts[0].point, Quaternion.identity);
                     
                     FixedJoint joint = hitPart.gameObject.AddComponent<FixedJoint>();
                     joint.connectedBody = ice.GetComponent<Rigidbody>();
@@ -128,7 +128,7 @@ public class Bullet : MonoBehaviour
             }
         }else if(collision.gameObject.CompareTag("Ground")){
             if(noEffect != null){
-                GameObject effect = (GameObject)Instantiate(noEffect, collision.contacts[0].point, Quaternion.identity);
+                GameObject effect = Instantiate(noEffect, collision.contacts[0].point, Quaternion.identity);
                 // Turns the effect to face opposite the bullet's z rotation.
                 effect.transform.eulerAngles = new Vector3(0, 0, transform.eulerAngles.z - 180);
                 Destroy(effect, 5);
@@ -148,7 +148,7 @@ public class Bullet : MonoBehaviour
         // Rockets spawn the explode bullet at the contact point whatever they hit, passing on
         // shooter and damage.
         if(type == BULLET_TYPE.ROCKET){
-            Bullet clone = (Bullet)Instantiate(explode, collision.contacts[0].point, Quaternion.Euler(transform.eulerAngles));
+            Bullet clone = Instantiate(explode, collision.contacts[0].point, Quaternion.Euler(transform.eulerAngles));
 
 
             clone.shooter = shooter;
@@ -173,7 +173,7 @@ public class Bullet : MonoBehaviour
         }else if(other.gameObject.CompareTag("Ground")){
             destroyIt = true;
             if(noEffect != null){
-                GameObject effect = (GameObject)Instantiate(noEffect, transform.position, Quaternion.identity);
+                GameObject effect = Instantiate(noEffect, transform.position, Quaternion.identity);
                 Destroy(effect, 2);
             }
         }

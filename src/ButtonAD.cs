@@ -102,8 +102,7 @@ public class ButtonAD : MonoBehaviour
     /// </summary>
     public void AddValue(string key, int time = 1)
     {
-        int temp = PlayerPrefs.GetInt(key, 0);
-        PlayerPrefs.SetInt(key, temp + time);
+        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + time);
         PlayerPrefs.Save();
     }
 

@@ -137,8 +137,7 @@ public class GameData : MonoBehaviour
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    HeroData data = new HeroData(value);
-                    l.Add(data);
+                    l.Add(new HeroData(value));
                 }
             }
             return l;
@@ -197,8 +196,7 @@ public class GameData : MonoBehaviour
             string[] values = PlayerPrefs.GetString("WorldUnlocks", "0:0").Split('-');
             foreach (string value in values)
             {
-                UnlockWorldData data = new UnlockWorldData(value);
-                l.Add(data);
+                l.Add(new UnlockWorldData(value));
             }
             return l;
         }
@@ -252,8 +250,7 @@ public class GameData : MonoBehaviour
             string[] values = PlayerPrefs.GetString("LevelStars", "0:0:0").Split('-');
             foreach (string value in values)
             {
-                LevelStar star = new LevelStar(value);
-                l.Add(star);
+                l.Add(new LevelStar(value));
             }
             return l;
         }
@@ -265,8 +262,7 @@ public class GameData : MonoBehaviour
             {
                 values[i] = value[i].ToString();
             }
-            string result = string.Join("-", values);
-            PlayerPrefs.SetString("LevelStars", result);
+            PlayerPrefs.SetString("LevelStars", string.Join("-", values));
         }
     }
 
@@ -547,7 +543,7 @@ public class GameData : MonoBehaviour
         {
             map = datas.Count - 1;
         }
-        JSONNode node = datas [(map)];
+        JSONNode node = datas [map];
         if (node != null)
         {
             List<int> prefabs = new List<int>();
@@ -863,9 +859,8 @@ public class GameData : MonoBehaviour
             if (node["id"].AsInt == id)
             {
                 float inapp = node ["inapp"].AsFloat;
-                float p = 0;
-                bool got = GameConfig.instance.HeroPriceDictionary.TryGetValue (id, out p);
-                if (got) {
+                float p;
+                if (GameConfig.instance.HeroPriceDictionary.TryGetValue (id, out p)) {
                     inapp = p;
                 }
                 return new HeroData (id, node ["coin"].AsInt, inapp, node ["video"].AsInt

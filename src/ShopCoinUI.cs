@@ -71,8 +71,7 @@ public class ShopCoinUI : MonoBehaviour
 	{
 		string[] s=GameData.instance.doubleIAPFirstTime.Split (':');
 		s [i.id] = "0";
-		string s1 = string.Join ( ":", s);
-		GameData.instance.doubleIAPFirstTime = s1;
+		GameData.instance.doubleIAPFirstTime = string.Join ( ":", s);
 	}
 	public void FadeCoin()
 	{
