@@ -70,7 +70,7 @@ public class Bullet : MonoBehaviour
                 list.Add(item);
             }
         }
-        Stickman tagetStickman = list[Random.Range(0, list.Count)];
+        Stickman targetStickman = list[Random.Range(0, list.Count)];
     }
 
 	/// <summary>

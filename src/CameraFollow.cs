@@ -18,7 +18,7 @@ public class CameraFollow : MonoBehaviour
 	}
 
     float CameraSmoothTime = .1f;	// Time it takes for camera to catch up
-    float result=0;
+    float sizeVelocity=0;
     Vector3 velocity = Vector3.zero;
 
 
@@ -51,25 +51,25 @@ public class CameraFollow : MonoBehaviour
         float visibleX = playersMaxX - playersMinX;
         float visibleY = playersMaxY - playersMinY;
 
-        Vector3 posNo3DZ = new Vector3((playersMinX + playersMaxX) * .5f, (playersMaxY + playersMinY) * .5f, -10);
+        Vector3 targetPosition = new Vector3((playersMinX + playersMaxX) * .5f, (playersMaxY + playersMinY) * .5f, -10);
 
 
         // Sizes by the wider span: visibleX 40 and visibleY 20 give 0.42*40*0.85 = 14.28, raised
         // to the minimum of 15.
-        float tmpSize =  0.42f * (visibleX > visibleY ? visibleX * .85f : visibleY* 1.5f);
+        float targetSize =  0.42f * (visibleX > visibleY ? visibleX * .85f : visibleY* 1.5f);
         
-        if(tmpSize<15){
-            tmpSize = 15;
+        if(targetSize<15){
+            targetSize = 15;
         }
 
         // Smooth time is scaled by timeScale so slow motion also slows the camera; the size
         // changes by at most 600 per second.
         mainCam.orthographicSize = Mathf.SmoothDamp(
             mainCam.orthographicSize,
-            tmpSize,
-            ref result, CameraSmoothTime * Time.timeScale, 600f);
+            targetSize,
+            ref sizeVelocity, CameraSmoothTime * Time.timeScale, 600f);
 
-        mainCam.transform.position = Vector3.SmoothDamp(mainCam.transform.position, posNo3DZ, ref velocity, CameraSmoothTime* Time.timeScale, 300f);
+        mainCam.transform.position = Vector3.SmoothDamp(mainCam.transform.position, targetPosition, ref velocity, CameraSmoothTime* Time.timeScale, 300f);
     }
 
     /// <summary>

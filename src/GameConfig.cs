@@ -252,9 +252,9 @@ public class GameConfig : MonoBehaviour
             string[] IDandValues = value.Split (':');
             foreach (string sub in IDandValues) {
                 int ID = int.Parse (sub.Split ('-') [0]);
-                float vl = (float.Parse (sub.Split ('-') [1], System.Globalization.CultureInfo.InvariantCulture));
-                Debug.Log (ID + ":" + vl);
-                HeroPriceDictionary.Add (ID, vl);
+                float price = float.Parse (sub.Split ('-') [1], System.Globalization.CultureInfo.InvariantCulture);
+                Debug.Log (ID + ":" + price);
+                HeroPriceDictionary.Add (ID, price);
             }
             
         }

@@ -62,8 +62,8 @@ public class MapPrefab : MonoBehaviour {
   /// Spawn points stay direct children, so they keep their place while the rest of the map slides.
   /// </summary>
   void CreateTweenComponent() {
-    GameObject temp = new GameObject("tweener");
-    temp.transform.position = Vector3.zero;
+    GameObject tweener = new GameObject("tweener");
+    tweener.transform.position = Vector3.zero;
     List<Transform> childList = new List<Transform>();
     // Children are collected first and moved after, because reparenting inside this loop would
     // shift the child indices.
@@ -73,11 +73,11 @@ public class MapPrefab : MonoBehaviour {
         childList.Add(child);
     }
     foreach (Transform child in childList) {
-      child.parent = temp.transform;
+      child.parent = tweener.transform;
     }
 
-    temp.transform.parent = transform;
-    tweenerP = temp.AddComponent<TweenPosition>();
+    tweener.transform.parent = transform;
+    tweenerP = tweener.AddComponent<TweenPosition>();
     tweenerP.enabled = false;
     // The map enters from x = -150 to its own position over 0.5 s, ignoring time scale so it still
     // moves while the game is paused.

@@ -83,11 +83,11 @@ public class MenuUI : MonoBehaviour {
       int m1 = int.Parse(GameData.instance.CurrentDailyBonus.Split(':')[1]);
       int y1 = int.Parse(GameData.instance.CurrentDailyBonus.Split(':')[2]);
       int dailyday = int.Parse(GameData.instance.CurrentDailyBonus.Split(':')[3]); // this is to show today to collect
-      DateTime bonustime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-      DateTime gametime = new DateTime(y1, m1, d1);
-      Debug.Log(bonustime.ToString());
-      Debug.Log(gametime.ToString());
-      if (bonustime > gametime) {
+      DateTime todayDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+      DateTime collectedDate = new DateTime(y1, m1, d1);
+      Debug.Log(todayDate.ToString());
+      Debug.Log(collectedDate.ToString());
+      if (todayDate > collectedDate) {
         ShowDaily(dailyday);
       }
       else {
@@ -209,8 +209,8 @@ public class MenuUI : MonoBehaviour {
     // until tomorrow.
     today++;
     if (today >= 5) today = 0;
-    DateTime today2 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-    GameData.instance.CurrentDailyBonus = today2.Day + ":" + today2.Month + ":" + today2.Year + ":" + today;
+    DateTime todayDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+    GameData.instance.CurrentDailyBonus = todayDate.Day + ":" + todayDate.Month + ":" + todayDate.Year + ":" + today;
   }
   // daily bonus
   public void CollectPrize() {
@@ -221,8 +221,8 @@ public class MenuUI : MonoBehaviour {
     Invoke("HideDailyPanel", 1.0f);
     today++;
     if (today >= 5) today = 0;
-    DateTime today2 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-    GameData.instance.CurrentDailyBonus = today2.Day + ":" + today2.Month + ":" + today2.Year + ":" + today;
+    DateTime todayDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+    GameData.instance.CurrentDailyBonus = todayDate.Day + ":" + todayDate.Month + ":" + todayDate.Year + ":" + today;
   }
   void HideDailyPanel() {
     MenuLevel--;
@@ -297,18 +297,18 @@ public class MenuUI : MonoBehaviour {
     if (gridWorlds.transform.childCount == 0) {
       worldScrollView.ResetPosition();
       for (int x = 0; x < GameData.instance.GetWorldCount(); x++) {
-        int allSquare = GameData.instance.GetLevelCount(x);
+        int allStars = GameData.instance.GetLevelCount(x);
         // Every level allows 3 stars, so the total is levels times 3, e.g. 10 levels give 30.
-        allSquare = allSquare * 3;
+        allStars = allStars * 3;
         int stars = GameData.instance.GetWorldStar(x);
-        WorldItem temp = Instantiate(worldItemPrefab, gridWorlds.transform);
-        temp.SetItem(x, stars, allSquare, GameData.instance.GetWorldPrice(x), this);
-        temp.transform.localScale = Vector3.one;
+        WorldItem worldItem = Instantiate(worldItemPrefab, gridWorlds.transform);
+        worldItem.SetItem(x, stars, allStars, GameData.instance.GetWorldPrice(x), this);
+        worldItem.transform.localScale = Vector3.one;
         if (x == GameConfig.instance.CurrentHighestWorld) {
-          playingworld = temp.gameObject; //reference as current world to scroll on ui
+          playingworld = worldItem.gameObject; //reference as current world to scroll on ui
         }
         if (x == 0) {
-          firstworld = temp.gameObject;
+          firstworld = worldItem.gameObject;
         }
       }
       gridWorlds.Reposition();
@@ -338,8 +338,8 @@ public class MenuUI : MonoBehaviour {
     int mapCount = GameData.instance.GetWorldMapCount(world);
     for (int x = 0; x < mapCount; x++) {
       int stars = GameData.instance.GetLevelStar(world, x);
-      LevelItem temp = Instantiate(levelItemPrefab, gridLevels.transform);
-      temp.SetItem(world, x, stars, this);
+      LevelItem levelItem = Instantiate(levelItemPrefab, gridLevels.transform);
+      levelItem.SetItem(world, x, stars, this);
     }
     gridLevels.Reposition();
   }

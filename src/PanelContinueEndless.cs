@@ -8,7 +8,7 @@ public class PanelContinueEndless : MonoBehaviour {
 	public UILabel lbTime;
 	private int RespawnPrice = 500;
 	Stickman s;
-	private bool makesureshowing;
+	private bool showing;
 	private bool watchingVideo;
 
 	/// <summary>
@@ -16,7 +16,7 @@ public class PanelContinueEndless : MonoBehaviour {
 	/// out, everyone is unfrozen and the pending stickman takes 999 damage.
 	/// </summary>
 	void FixedUpdate () {
-		if(makesureshowing == false)
+		if(showing == false)
 		{
 			return;
 		}
@@ -47,7 +47,7 @@ public class PanelContinueEndless : MonoBehaviour {
 	public void ShowPanel(Stickman s)
 	{
 		watchingVideo = false;
-		makesureshowing = true;
+		showing = true;
 		panel.SetActive(true);
 		openTime = Time.time;
 		this.s = s;
@@ -73,7 +73,7 @@ public class PanelContinueEndless : MonoBehaviour {
 	}
 	public void HidePanel(bool count)
 	{
-		makesureshowing = false;
+		showing = false;
 		panel.SetActive(false);
 
 		if(count == true)
@@ -97,9 +97,9 @@ public class PanelContinueEndless : MonoBehaviour {
 	}
 	public void RespawnWithVideo()
 	{
-		UnityEngine.Events.UnityEvent goldcallback = new UnityEngine.Events.UnityEvent();
-		goldcallback.AddListener(callsucessrespawnvideo);
-		ShowAdmob.Instance.ShowAd(goldcallback);
+		UnityEngine.Events.UnityEvent onSuccessEvent = new UnityEngine.Events.UnityEvent();
+		onSuccessEvent.AddListener(callsucessrespawnvideo);
+		ShowAdmob.Instance.ShowAd(onSuccessEvent);
 	}
 	public void callsucessrespawnvideo()
 	{
