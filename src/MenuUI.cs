@@ -351,7 +351,7 @@ public class MenuUI : MonoBehaviour {
   }
   public void SelectLevel() {
     WorldItem item = centerer.centeredObject.GetComponent<WorldItem>();
-    centerer.centeredObject.GetComponent<WorldItem>().Select();
+    item.Select();
     if (GameData.instance.CheckHasWorld(item.id)) {
       lbSelect.text = "[b]" + GameData.instance.usingLanguage["selectitem"].Value;
     }
