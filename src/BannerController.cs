@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class BannerController : MonoBehaviour
 {
-    private SDKManager sDKManager;
+    private SDKManager sdkManager;
 
     private void Start()
     {
-        sDKManager = FindObjectOfType<SDKManager>();
-        sDKManager.closeBanner = true;
+        sdkManager = FindObjectOfType<SDKManager>();
+        sdkManager.closeBanner = true;
         print(SDKManager.GetInstance().closeBanner);
     }
 
     private void OnDestroy()
     {
-        sDKManager.closeBanner = false;
+        sdkManager.closeBanner = false;
 
         if (SDKManager.type == "oppo")
         {

@@ -85,7 +85,7 @@ public class ShowAdmob : MonoBehaviour
     {
     }
 
-    #region Video rewaded
+    #region Video rewarded
     // Rewarded Video Events
     // Update is called once per frame
     void Update()
